@@ -122,6 +122,8 @@ public class InAppPurchases : MonoBehaviour
 
 	public void PurchaseProduct( string a_IAPID, bool a_consumable = false )
 	{
+		GameObject notificationObj = GameObject.FindWithTag( "NotificationObj" );
+
 		if ( m_testMode )
 		{
 			TestProduct( a_IAPID );
@@ -146,8 +148,6 @@ public class InAppPurchases : MonoBehaviour
 				m_levelController.GetComponent<LevelController>().SetZoneStatus( a_IAPID, 1 );
 			}
 
-			GameObject notificationObj = GameObject.FindWithTag( "NotificationObj" );
-			
 			if ( notificationObj )
 			{
 				notificationObj.GetComponent<NotificationObj>().SetText( "Purchase Succeeded" );
@@ -161,8 +161,6 @@ public class InAppPurchases : MonoBehaviour
 			return;
 		}
 
-		GameObject notificationObj = GameObject.FindWithTag( "NotificationObj" );
-		
 		// If not supported
 		if ( !isBillingSupported )
 		{
