@@ -19,7 +19,7 @@ public class ConstantObj : MonoBehaviour
 		public bool m_debug;
 		private int m_replyBtnHits;
 		/// <summary>
-		/// IsPlayerStuck compares against this, but IncReplyBtnHits never increments the count.
+		/// IsPlayerStuck compares the replay taps in one scene against this.
 		/// </summary>
 		private int m_replyBtnHitsMax = 8;
 		private String m_replyHitSceneName = String.Empty;
@@ -518,11 +518,17 @@ public class ConstantObj : MonoBehaviour
 	}
 	
 		/// <summary>
-		/// Reserved for counting reply btn hits in the specified scene, currently does nothing
+		/// Counts reply btn hits in the specified scene; a hit in another scene starts the count again
 		/// </summary>
 		public void IncReplyBtnHits(string a_sceneName)
 		{
-				
+				if(m_replyHitSceneName != a_sceneName)
+				{
+						m_replyHitSceneName = a_sceneName;
+						m_replyBtnHits = 0;
+				}
+			
+				m_replyBtnHits++;
 		}
 	
 		/// <summary>
@@ -651,7 +657,7 @@ public class ConstantObj : MonoBehaviour
 				m_sfxBrickHitBrick_1.audio.pitch = rndPitch;
 			
 				// Randomly select one of the audio files
-				int random = UnityEngine.Random.Range(0, 1);
+				int random = UnityEngine.Random.Range(0, 2);
 			
 				switch(random)
 				{
@@ -687,10 +693,15 @@ public class ConstantObj : MonoBehaviour
 		}
 	
 		/// <summary>
-		/// Block hit sand sound effect, currently plays nothing.
+		/// Plays the sound effect block hit sand.
 		/// </summary>
 		public void PlaySoundEffectBlockHitSand()
 		{
+				if(!m_effectsEnabled)
+					return;
+			
+				if(m_sfxBrickHitSand)
+						m_sfxBrickHitSand.audio.Play();
 		}
 	
 		/// <summary>

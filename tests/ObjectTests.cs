@@ -45,9 +45,20 @@ public class ObjectTests : GameTest
 	{
 		Play();
 
-		// A brick hitting a brick: the Player's hit sound waits for it
-		Hit( "Brick1", "Brick2" );
-		Assert.True( Playing( "BB_Block_Hit_Block_1" ) || Playing( "BB_Block_Hit_Block_2" ) );
+		// A brick hitting a brick plays either block clip; the Player's hit sound waits for it
+		bool one = false;
+		bool two = false;
+
+		for ( int i = 0; i < 40; i++ )
+		{
+			Constant.GetSoundEffect( "BB_Block_Hit_Block_1" ).audio.Stop();
+			Constant.GetSoundEffect( "BB_Block_Hit_Block_2" ).audio.Stop();
+			Hit( "Brick1", "Brick2" );
+			one |= Playing( "BB_Block_Hit_Block_1" );
+			two |= Playing( "BB_Block_Hit_Block_2" );
+		}
+
+		Assert.True( one && two );
 		Hit( "Brick1" );
 		Assert.False( Playing( "BB_Blocked" ) );
 
@@ -62,14 +73,21 @@ public class ObjectTests : GameTest
 
 		ObjBlast brick = Get<ObjBlast>( "Brick1" );
 		brick.HasFallen();
+		Assert.True( Playing( "BB_Block_Hit_Sand" ) );
 		Assert.Equal( "BrickFallen", brick.renderer.material.name );
 		Get<ObjBlast>( "Brick2" ).HasFallen();
 		Assert.False( Playing( "Finish" ) );
 		Assert.False( Levels.IsLevelUnlocked( 2 ) );
 
 		// The last brick clears the level
+		for ( int i = 0; i < 8; i++ )
+		{
+			Constant.IncReplyBtnHits( "menu" );
+		}
+
 		Get<ObjBlast>( "Brick3" ).HasFallen();
 		Assert.True( Playing( "Finish" ) );
+		Assert.False( Constant.IsPlayerStuck() );
 		Assert.True( Levels.IsLevelUnlocked( 2 ) );
 	}
 

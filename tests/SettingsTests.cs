@@ -75,6 +75,29 @@ public class SettingsTests : GameTest
 	}
 
 	[Fact]
+	public void ReplayTapsInOneSceneMakeThePlayerStuck()
+	{
+		Play();
+
+		for ( int i = 0; i < 7; i++ )
+		{
+			Constant.IncReplyBtnHits( "level1" );
+		}
+
+		// A tap in another scene starts the count again
+		for ( int i = 0; i < 7; i++ )
+		{
+			Constant.IncReplyBtnHits( "level2" );
+		}
+
+		Assert.False( Constant.IsPlayerStuck() );
+		Constant.IncReplyBtnHits( "level2" );
+		Assert.True( Constant.IsPlayerStuck() );
+		Constant.ResetIsPlayerStuck();
+		Assert.False( Constant.IsPlayerStuck() );
+	}
+
+	[Fact]
 	public void AwakeReadsTheSavedSwitchesBeforeClearingThem()
 	{
 		PlayerPrefs.SetInt( "Effects", 0 );
