@@ -598,7 +598,10 @@ namespace UnityEngine
 			iPhoneSettings.internetReachability = iPhoneNetworkReachability.ReachableViaLocalAreaNetwork;
 		}
 
-		internal static void Send(GameObject a_target, string a_method, object[] a_args, bool a_requireReceiver)
+		/// <summary>
+		/// Calls a method on each script of an object, as SendMessage does, with any number of values
+		/// </summary>
+		public static void Send(GameObject a_target, string a_method, object[] a_args, bool a_requireReceiver)
 		{
 			bool received = false;
 
@@ -612,7 +615,8 @@ namespace UnityEngine
 				Console.WriteLine("SendMessage " + a_method + " has no receiver!");
 		}
 
-		// Calls the method of that name whose parameters fit, optional ones taking their defaults
+		// Calls the method of that name whose parameters fit the values, optional ones taking their
+		// defaults
 		static bool Call(object a_target, string a_method, object[] a_args)
 		{
 			for(Type t = a_target.GetType(); t != null; t = t.BaseType)
@@ -625,9 +629,16 @@ namespace UnityEngine
 						continue;
 
 					object[] args = new object[p.Length];
+					bool fits = true;
 
 					for(int i = 0; i < p.Length; i++)
+					{
 						args[i] = i < a_args.Length ? a_args[i] : p[i].DefaultValue;
+						fits &= args[i] == null || p[i].ParameterType.IsInstanceOfType(args[i]);
+					}
+
+					if(!fits)
+						continue;
 
 					// As the engine does, an exception is logged and the frame goes on
 					try
