@@ -175,13 +175,17 @@ public class LevelController : MonoBehaviour
 
 	public void SetLevelStatus(int a_zone, int a_level, int a_status)
 	{
-		m_levelsLocked[a_level - 1] = a_status;
+		// the cached array holds the current zone's levels only
+		if ( a_zone == m_currentZone )
+		{
+			m_levelsLocked[a_level - 1] = a_status;
+		}
 		EncryptedPlayerPrefs.SetInt("zone" + a_zone + "level" + (a_level - 1), a_status);
 	}
 	
 	public int GetNumOfLevelsForZone( int a_zone )
 	{
-		return m_numOfLevelsPerZone[m_currentZone - 1];
+		return m_numOfLevelsPerZone[a_zone - 1];
 	}
 	
 

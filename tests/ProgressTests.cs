@@ -46,6 +46,10 @@ public class ProgressTests : GameTest
 		Assert.True( Levels.IsLevelUnlocked( 2 ) );
 		Assert.False( Levels.IsLevelUnlocked( 3 ) );
 
+		// Another zone's level leaves the current zone's levels as they are
+		Levels.SetLevelStatus( 2, 3, 1 );
+		Assert.False( Levels.IsLevelUnlocked( 3 ) );
+
 		// After the zone's last level the player goes back to the zones
 		Levels.m_currentLevelNum = 3;
 		Assert.Equal( -1, Levels.GetNextLevelNum() );
