@@ -99,7 +99,7 @@ public class EZGUIHelpFuncs : MonoBehaviour
 						{
 								// A missing child ends the walk early, so later siblings are
 								// skipped.
-								GameObject go = (a_object.transform.GetChild(i) as Transform).gameObject;
+								GameObject go = a_object.transform.GetChild(i).gameObject;
 										
 								if(!go)
 								{
