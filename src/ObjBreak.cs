@@ -32,8 +32,6 @@ public class ObjBreak : MonoBehaviour
 			{
 				if ( m_rootObj )
 				{
-					GameObject pfx = null;
-
 					if ( m_pfxOnHit )
 					{
 						Instantiate( m_pfxOnHit, transform.position, m_pfxOnHit.transform.rotation );
