@@ -141,12 +141,12 @@ public class LevelController : MonoBehaviour
 	{
 		// retrieve end portion
 
-		string temp = m_IAPExt + "zone";
+		string zonePrefix = m_IAPExt + "zone";
 
-		int tempLength = a_productID.Length - temp.Length;
+		int zoneNumLength = a_productID.Length - zonePrefix.Length;
 		
 
-		int zone = int.Parse( a_productID.Substring(temp.Length, tempLength) );
+		int zone = int.Parse( a_productID.Substring(zonePrefix.Length, zoneNumLength) );
 
 		m_zonesLocked[zone - 1] = a_status;
 
